@@ -1,0 +1,73 @@
+using UnityEngine;
+
+public class LitterAsteroids : MonoBehaviour {
+	private string[] TYPES = {"Box", "Path", "Ring"};	
+	
+	public int Number = 100;
+	public int MaxRange = 30;
+	public string GenType = "Box";
+	
+	public int AsteroidsPerSegment = 100;
+	
+	public int MaxRingRadius = 30;
+	public int MinRingRadius = 10;
+	public float MinRingHeight = -5;
+	public float MaxRingHeight = 5;
+	
+	// Use this for initialization
+	void Start () {
+		// Any GenType other than Box, Path or Ring falls back to Box.
+		if (!(Exists(GenType, TYPES)))
+			GenType = "Box";
+		switch (GenType) {
+		case "Box" :
+			GenerateBox ();
+			break;
+		case "Path" :
+			GeneratePath ();
+			break;
+		case "Ring" :
+			GenerateRing ();
+			break;
+		default :
+			break;
+		}
+		
+
+	}
+	
+	private void GenerateBox() {
+		for (int i = 0; i < Number; i++) {
+			// These are int Random.Range calls, whose maximum is exclusive, so with MaxRange 30
+			// each axis takes a whole number from -30 to 29.
+			var pos = new Vector3(Random.Range (MaxRange * -1, MaxRange), Random.Range(MaxRange * -1, MaxRange), Random.Range(MaxRange * -1, MaxRange));
+			UnityEngine.Object bulletPrefab = Resources.Load("Prefabs/Asteroid");
+			Instantiate (bulletPrefab, pos, Random.rotation);
+		}
+	}
+	
+	private void GeneratePath() {
+		
+	}
+	
+	private void GenerateRing() {
+		for (int i = 0; i < Number; i++) {
+			float rad = Random.Range (0, 360);
+			// The int overload is used here, so with the defaults the radius is a whole number
+			// from 10 to 29.
+			float dis = Random.Range (MinRingRadius, MaxRingRadius);
+			var pos = new Vector3(Mathf.Sin(rad) * dis, Random.Range(MinRingHeight, MaxRingHeight), Mathf.Cos(rad) * dis);
+			UnityEngine.Object bulletPrefab = Resources.Load("Prefabs/Asteroid");
+			Instantiate (bulletPrefab, pos, Random.rotation);
+		}
+	}
+	
+	private bool Exists(string item, string[] array) {
+		// Matching is a case-sensitive string comparison.
+		for (int i = 0; i < array.Length; i ++)
+			if (item == array[i])
+			 	return true;
+		
+		return false;
+	}
+}
