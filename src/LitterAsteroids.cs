@@ -47,7 +47,17 @@ public class LitterAsteroids : MonoBehaviour {
 	}
 	
 	private void GeneratePath() {
-		
+		// The path starts at a random point in the box, and each segment ends at another one;
+		// AsteroidsPerSegment asteroids lie at random spots along each segment.
+		var points = new Vector3[(Number + AsteroidsPerSegment - 1) / AsteroidsPerSegment + 1];
+		for (int p = 0; p < points.Length; p++)
+			points[p] = new Vector3(Random.Range (MaxRange * -1, MaxRange), Random.Range(MaxRange * -1, MaxRange), Random.Range(MaxRange * -1, MaxRange));
+		for (int i = 0; i < Number; i++) {
+			int segment = i / AsteroidsPerSegment;
+			var pos = Vector3.Lerp(points[segment], points[segment + 1], Random.value);
+			UnityEngine.Object bulletPrefab = Resources.Load("Prefabs/Asteroid");
+			Instantiate (bulletPrefab, pos, Random.rotation);
+		}
 	}
 	
 	private void GenerateRing() {
