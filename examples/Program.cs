@@ -28,7 +28,8 @@ static class Program {
 
 		var player = new GameObject("Player");
 		player.AddComponent<FighterController>();
-		player.AddComponent<FighterCameraController>().SelectionIndicator = new GameObject("Selection Indicator");
+		var indicator = new GameObject("Selection Indicator");
+		player.AddComponent<FighterCameraController>().SelectionIndicator = indicator;
 		player.AddComponent<FighterWeapons>();
 		player.AddComponent<Camera>().fieldOfView = 20;
 		player.AddComponent<AudioSource>();
@@ -77,6 +78,6 @@ static class Program {
 					+ ", debris " + UnityEngine.Object.FindObjectsOfType<DebreCleanup>().Length);
 			}
 		}
-		Console.WriteLine("labels: " + string.Join(" | ", GUI.Labels));
+		Console.WriteLine("selection indicator at " + indicator.transform.position + "; labels: " + string.Join(" | ", GUI.Labels));
 	}
 }

@@ -100,7 +100,7 @@ public class FlightTests : Scene {
 	}
 
 	[Fact]
-	public void CockpitMouseRollsAndPitchesKeysYawAndThrottleUpToMaxSpeed() {
+	public void CockpitMouseRollsAndPitchesKeysYawAndThrottleWithinZeroToMaxSpeed() {
 		var ship = Thing("Ship", Vector3.zero);
 		ship.AddComponent<FighterCockpitController>();
 		var body = ship.AddComponent<Rigidbody>();
@@ -115,17 +115,11 @@ public class FlightTests : Scene {
 		Input.SetKey(KeyCode.W, true);
 		Run(3);
 		Assert.Equal(4, body.velocity.magnitude, 3);
-	}
-
-	[Fact]
-	public void CockpitThrottleNeverGoesBelowZero() {
-		var ship = Thing("Ship", Vector3.zero);
-		ship.AddComponent<FighterCockpitController>();
-		var body = ship.AddComponent<Rigidbody>();
-		Input.mousePosition = ScreenCentre;
+		// S slows the ship to a stop and never reverses it.
+		Input.SetKey(KeyCode.W, false);
 		Input.SetKey(KeyCode.S, true);
-		Run(1);
-		Assert.Equal(Vector3.zero, body.velocity);
+		Run(3);
+		Assert.InRange(body.velocity.magnitude, 0, 1e-3f);
 	}
 
 	[Fact]

@@ -74,12 +74,11 @@ namespace UnityEngine {
 			_touching = touching;
 		}
 
+		// The impact is the relative velocity times the other body's mass (1 where it has no Rigidbody).
 		static void Hit(Collider self, Collider other) {
 			var relative = Velocity(other) - Velocity(self);
-			var point = (self.transform.position + other.transform.position) * 0.5f;
 			Send(self.gameObject, "OnCollisionEnter", new Collision {
-				contacts = new[] { new ContactPoint { point = point, thisCollider = self, otherCollider = other } },
-				relativeVelocity = relative,
+				contacts = new[] { new ContactPoint { otherCollider = other } },
 				impactForceSum = relative * (other.rigidbody != null ? other.rigidbody.mass : 1)
 			});
 		}

@@ -111,13 +111,11 @@ namespace UnityEngine {
 
 	public class Collision {
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 		public Vector3 impactForceSum;
 	}
 
 	public struct ContactPoint {
-		public Vector3 point;
-		public Collider thisCollider, otherCollider;
+		public Collider otherCollider;
 	}
 
 	public class Camera : Component {
