@@ -4,6 +4,9 @@ using Xunit;
 
 public class FlightTests : Scene {
 	static readonly Vector3 ScreenCentre = new Vector3(512, 384);
+	// Halfway to the right edge: for the main camera, 10 x tan(30) x 4/3 x 0.5 to the right of it.
+	static readonly Vector3 RightOfCentre = new Vector3(768, 384);
+	static readonly Vector3 RightOfOrigin = new Vector3(3.849f, 0, 0);
 
 	static GameObject Fighter(string name, Vector3 position) {
 		var fighter = Thing(name, position);
@@ -15,44 +18,42 @@ public class FlightTests : Scene {
 	// An angle in (-180, 180].
 	static float Signed(float degrees) => degrees > 180 ? degrees - 360 : degrees;
 
+	// The deepest roll over the frames; a turn to the right banks below zero.
+	static float Banking(GameObject ship, int frames) {
+		float banking = 0;
+		for(int frame = 0; frame < frames; ++frame) {
+			Run(1 / 60f);
+			banking = Mathf.Min(banking, Signed(ship.transform.rotation.eulerAngles.z));
+		}
+		return banking;
+	}
+
 	[Fact]
 	public void FighterFliesToTheClickedPointWithBankingAndTheCameraFollows() {
 		var camera = MainCamera();
 		var indicator = Thing("Selection Indicator", Vector3.zero);
 		var fighter = Fighter("Fighter", Vector3.zero);
 		fighter.AddComponent<FighterCameraController>().SelectionIndicator = indicator;
-		// Halfway to the right edge of the screen lies 10 x tan(30) x 4/3 x 0.5 to the right.
-		Input.mousePosition = new Vector3(768, 384);
+		Input.mousePosition = RightOfCentre;
 		Input.SetKey(KeyCode.Mouse1, true);
 		Run(1 / 60f);
 		Input.SetKey(KeyCode.Mouse1, false);
-		var target = new Vector3(3.849f, 0, 0);
-		Assert.True((indicator.transform.position - (target + Vector3.down * 0.5f)).magnitude < 1e-3);
-		float banking = 0;
-		for(int frame = 0; frame < 12; ++frame) {
-			Run(1 / 60f);
-			banking = Mathf.Min(banking, Signed(fighter.transform.rotation.eulerAngles.z));
-		}
-		Assert.InRange(banking, -45, -10);
+		Assert.True((indicator.transform.position - (RightOfOrigin + Vector3.down * 0.5f)).magnitude < 1e-3);
+		Assert.InRange(Banking(fighter, 12), -45, -10);
 		Assert.InRange(indicator.transform.localScale.x, 1.8f, 2);
 		Run(0.3f);
 		Assert.Equal(Vector3.one, indicator.transform.localScale);
 		Run(8);
-		Assert.InRange((fighter.transform.position - target).magnitude, 0, 0.2f);
+		Assert.InRange((fighter.transform.position - RightOfOrigin).magnitude, 0, 0.2f);
 		Assert.True(fighter.rigidbody.velocity.magnitude < 0.05f);
 		Assert.InRange(camera.transform.position.x, 3.5f, 3.9f);
 	}
 
-	static GameObject Player() {
+	[Fact]
+	public void EnemiesAppearInTheRingAndChaseThePlayerUntilItIsGone() {
 		MainCamera();
 		var player = Fighter("Player", Vector3.zero);
 		player.AddComponent<FighterCameraController>();
-		return player;
-	}
-
-	[Fact]
-	public void EnemiesAppearInTheRingAndChaseThePlayerUntilItIsGone() {
-		var player = Player();
 		var enemy = Fighter("Enemy", Vector3.zero);
 		enemy.SetActive(false);
 		enemy.AddComponent<FighterEnemyController>();
@@ -146,19 +147,14 @@ public class FlightTests : Scene {
 		MainCamera();
 		var ship = Thing("Ship", Vector3.zero);
 		ship.AddComponent<OldFighterController>();
-		Input.mousePosition = new Vector3(768, 384);
+		Input.mousePosition = RightOfCentre;
 		Input.SetKey(KeyCode.Mouse0, true);
 		Run(1 / 60f);
 		Input.SetKey(KeyCode.Mouse0, false);
-		float banking = 0;
-		for(int frame = 0; frame < 60; ++frame) {
-			Run(1 / 60f);
-			banking = Mathf.Min(banking, Signed(ship.transform.rotation.eulerAngles.z));
-		}
-		Assert.InRange(banking, -45, -10);
+		Assert.InRange(Banking(ship, 60), -45, -10);
 		Run(8);
 		var stop = ship.transform.position;
-		Assert.InRange((stop - new Vector3(3.849f, 0, 0)).magnitude, 0, 1);
+		Assert.InRange((stop - RightOfOrigin).magnitude, 0, 1);
 		Run(1);
 		Assert.Equal(stop, ship.transform.position);
 	}
@@ -168,7 +164,7 @@ public class FlightTests : Scene {
 		var ship = Thing("Ship", Vector3.zero);
 		ship.AddComponent<ManualControl>();
 		ship.AddComponent<Camera>();
-		Input.mousePosition = new Vector3(768, 384);
+		Input.mousePosition = RightOfCentre;
 		Run(1 / 60f);
 		// The point lies atan(tan(30) x 4/3 x 0.5) = 21 degrees to the right; a frame turns a sixth of it.
 		Assert.Equal(21.05f / 6, ship.transform.rotation.eulerAngles.y, 1);

@@ -41,7 +41,6 @@ namespace UnityEngine {
 				foreach(var component in g._components) component._destroyed = true;
 				Engine._scene.Remove(g);
 			}
-			else if(this is Component c) c.gameObject._components.Remove(c);
 			_destroyed = true;
 		}
 
