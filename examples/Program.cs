@@ -6,15 +6,16 @@ using AstroPirates;
 using UnityEngine;
 
 static class Program {
-	static GameObject Prefab(string name, CubeModel model, int cells) {
-		var prefab = model.gameObject;
-		prefab.name = name;
+	// A prefab is an inactive GameObject; these hold a CubeModel with a ball of cubes.
+	static GameObject Prefab(string name, float radius) {
+		var prefab = new GameObject(name);
 		prefab.SetActive(false);
+		var model = prefab.AddComponent<CubeModel>();
 		model.Cubes = new Cubes();
 		for(int x = 0; x < 16; ++x)
 			for(int y = 0; y < 16; ++y)
 				for(int z = 0; z < 16; ++z)
-					if((new Vector3(x, y, z) - Vector3.one * 7.5f).magnitude < cells)
+					if((new Vector3(x, y, z) - Vector3.one * 7.5f).magnitude < radius)
 						model.Cubes.Write(x, y, z, 1);
 		return prefab;
 	}
@@ -36,13 +37,13 @@ static class Program {
 		player.AddComponent<Rigidbody>().isKinematic = true;
 		player.AddComponent<Collider>();
 
-		var bullet = Prefab("Bullet", new GameObject("").AddComponent<CubeModel>(), 2);
+		var bullet = Prefab("Bullet", 2);
 		bullet.AddComponent<BulletCollision>().DestroyTarget = true;
 		bullet.AddComponent<Rigidbody>().mass = 0.2f;
 		bullet.AddComponent<Collider>().radius = 0.1f;
 		Resources.Add("Prefabs/Bullet", bullet);
 
-		var asteroid = Prefab("Asteroid", new GameObject("").AddComponent<CubeModel>(), 7);
+		var asteroid = Prefab("Asteroid", 7);
 		asteroid.AddComponent<CubeExploder>().Clip = new AudioClip { name = "Explosion" };
 		asteroid.AddComponent<Rigidbody>();
 		asteroid.AddComponent<Collider>();
