@@ -71,9 +71,10 @@ static class Program {
 			if(frame == 60 * 3) Input.SetKey(KeyCode.Mouse1, false);
 			Engine.Frame(1 / 60f);
 			if(frame % 60 == 0) {
+				var enemies = UnityEngine.Object.FindObjectsOfType<FighterEnemyController>();
 				Console.WriteLine("t " + Time.time.ToString("F0") + "s: player " + player.transform.position
-					+ ", enemies " + UnityEngine.Object.FindObjectsOfType<FighterEnemyController>().Length
-					+ " (nearest " + UnityEngine.Object.FindObjectsOfType<FighterEnemyController>().Min(e => (e.transform.position - player.transform.position).magnitude).ToString("F1") + " away)"
+					+ ", enemies " + enemies.Length
+					+ " (nearest " + enemies.Min(e => (e.transform.position - player.transform.position).magnitude).ToString("F1") + " away)"
 					+ ", asteroids " + UnityEngine.Object.FindObjectsOfType<CubeExploder>().Length
 					+ ", bullets " + UnityEngine.Object.FindObjectsOfType<BulletCollision>().Length
 					+ ", debris " + UnityEngine.Object.FindObjectsOfType<DebreCleanup>().Length);
