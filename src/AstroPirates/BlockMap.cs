@@ -43,14 +43,14 @@ namespace AstroPirates {
 		/// The PLAYER-SCALE z-coordinate of the cube
 		/// </param>
 		public void SetBlock(int x, int y, int z, short value){
-			// Integer division picks the chunk and % picks the cell, so x = 37 maps to chunk 2,
-			// cell 5.
-			int cx = x / 16; int cy = y / 16; int cz = z / 16;
+			// Shifting by 4 floors the division by 16 and & 15 picks the cell, so x = 37 maps to
+			// chunk 2, cell 5, and x = -1 to chunk -1, cell 15.
+			int cx = x >> 4; int cy = y >> 4; int cz = z >> 4;
 			
 			Cubes cubes = Get(cx, cy, cz);
 			// Writes into a chunk that is not loaded are dropped without any error.
 			if(cubes != null){
-				cubes.Write(x % 16, y % 16, z % 16, value);
+				cubes.Write(x & 15, y & 15, z & 15, value);
 			}
 		}
 		
@@ -70,11 +70,11 @@ namespace AstroPirates {
 		/// The PLAYER-SCALE z-coordinate
 		/// </param>
 		public short GetBlock(int x, int y, int z){
-			int cx = x / 16; int cy = y / 16; int cz = z / 16;
+			int cx = x >> 4; int cy = y >> 4; int cz = z >> 4;
 			
 			Cubes cubes = Get(cx, cy, cz);
 			// A missing chunk reads as 0.
-			return cubes == null ? (short)0 : cubes.Read(x % 16, y % 16, z % 16);
+			return cubes == null ? (short)0 : cubes.Read(x & 15, y & 15, z & 15);
 		}
 	}
 }
