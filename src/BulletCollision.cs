@@ -22,7 +22,10 @@ public class BulletCollision : MonoBehaviour {
 			try{
 				// The fragment speed is a quarter of the bullet's current speed, so a bullet
 				// moving at 20 gives fragments a speed of 5.
-				GetComponent<CubeModel>().Explode(rigidbody.velocity.magnitude * 0.25f, 4, 0.05f);
+				CubeModel model = GetComponent<CubeModel>();
+				if(model != null){
+					model.Explode(rigidbody.velocity.magnitude * 0.25f, 4, 0.05f);
+				}
 			}
 			catch(UnityException){}
 			Destroy(gameObject);

@@ -25,7 +25,9 @@ public class ExplodeAfter : MonoBehaviour {
 		if(!_sploded && Time.time > _splodeTime){
 			_sploded = true;
 			var model = GetComponent<CubeModel>();
-			model.Explode(SmallCubeVelocity, SmallCubeTime, 0.05f);
+			if(model != null){
+				model.Explode(SmallCubeVelocity, SmallCubeTime, 0.05f);
+			}
 			Destroy(gameObject);
 		}
 	}

@@ -43,6 +43,10 @@ public class ModelTests : Scene {
 		var kept = Thing("Kept", new Vector3(10, 0, 2));
 		kept.AddComponent<Collider>();
 		var stray = Bullet(new Vector3(20, 0, 0), new Vector3(0, 0, 4), true);
+		// A bullet with no model is still removed at its death.
+		var bare = Thing("Bare", new Vector3(30, 0, 0));
+		bare.AddComponent<Rigidbody>();
+		bare.AddComponent<BulletCollision>().LifeTime = 1;
 		Run(0.25f);
 		Assert.True(target == null);
 		Assert.True(kept != null && second != null);
@@ -54,7 +58,7 @@ public class ModelTests : Scene {
 		Run(0.6f);
 		Assert.True(stray != null);
 		Run(0.1f);
-		Assert.True(stray == null);
+		Assert.True(stray == null && bare == null);
 		Assert.Equal(2, DebrisSpeeds().Count(s => System.Math.Abs(s - 1) < 1e-3));
 	}
 
@@ -113,8 +117,13 @@ public class ModelTests : Scene {
 		after.SplodeTime = 1;
 		after.RandomTime = 0.5f;
 		after.SmallCubeVelocity = 2;
+		// With no model it is still removed.
+		var bare = Thing("Bare", Vector3.one);
+		var bareAfter = bare.AddComponent<ExplodeAfter>();
+		bareAfter.SplodeTime = 0.5f;
+		bareAfter.RandomTime = 0;
 		Run(0.98f);
-		Assert.True(model != null);
+		Assert.True(model != null && bare == null);
 		Run(0.55f);
 		Assert.True(model == null);
 		Assert.Equal(3, DebrisSpeeds().Count(s => System.Math.Abs(s - 2) < 1e-3));
