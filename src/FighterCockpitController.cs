@@ -51,9 +51,9 @@ public class FighterCockpitController : MonoBehaviour {
 			// ANGULAR
 			Vector3 targetVelocity = _input * MaxAngularSpeed;
 			Vector3 diff = targetVelocity - rigidbody.angularVelocity;
-			// Velocity moves toward the target by at most Thrust * deltaTime per frame and snaps
-			// to the target when that step would overshoot.
-			Vector3 thrust = diff.normalized * Thrust * Time.deltaTime;
+			// Velocity moves toward the target by at most AngularThrust * deltaTime per frame and
+			// snaps to the target when that step would overshoot.
+			Vector3 thrust = diff.normalized * AngularThrust * Time.deltaTime;
 			float diffScalar = diff.magnitude;
 			if(thrust.magnitude > diffScalar){
 				rigidbody.angularVelocity = targetVelocity;

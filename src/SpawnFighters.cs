@@ -17,7 +17,7 @@ public class SpawnFighters : MonoBehaviour {
 			// around the origin.
 			Vector3 position = new Vector3(Mathf.Cos(angle) * radius, 0, Mathf.Sin(angle) * radius);
 			
-			Instantiate(EnemyPrefab, position, Quaternion.Euler(0, angle + Mathf.PI, 0));
+			Instantiate(EnemyPrefab, position, Quaternion.Euler(0, (angle + Mathf.PI) * Mathf.Rad2Deg, 0));
 		}
 	}
 	
