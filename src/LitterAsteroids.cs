@@ -41,8 +41,8 @@ public class LitterAsteroids : MonoBehaviour {
 			// These are int Random.Range calls, whose maximum is exclusive, so with MaxRange 30
 			// each axis takes a whole number from -30 to 29.
 			var pos = new Vector3(Random.Range (MaxRange * -1, MaxRange), Random.Range(MaxRange * -1, MaxRange), Random.Range(MaxRange * -1, MaxRange));
-			UnityEngine.Object bulletPrefab = Resources.Load("Prefabs/Asteroid");
-			Instantiate (bulletPrefab, pos, Random.rotation);
+			UnityEngine.Object asteroidPrefab = Resources.Load("Prefabs/Asteroid");
+			Instantiate (asteroidPrefab, pos, Random.rotation);
 		}
 	}
 	
@@ -55,8 +55,8 @@ public class LitterAsteroids : MonoBehaviour {
 		for (int i = 0; i < Number; i++) {
 			int segment = i / AsteroidsPerSegment;
 			var pos = Vector3.Lerp(points[segment], points[segment + 1], Random.value);
-			UnityEngine.Object bulletPrefab = Resources.Load("Prefabs/Asteroid");
-			Instantiate (bulletPrefab, pos, Random.rotation);
+			UnityEngine.Object asteroidPrefab = Resources.Load("Prefabs/Asteroid");
+			Instantiate (asteroidPrefab, pos, Random.rotation);
 		}
 	}
 	
@@ -67,8 +67,8 @@ public class LitterAsteroids : MonoBehaviour {
 			// from 10 to 29.
 			float dis = Random.Range (MinRingRadius, MaxRingRadius);
 			var pos = new Vector3(Mathf.Sin(rad) * dis, Random.Range(MinRingHeight, MaxRingHeight), Mathf.Cos(rad) * dis);
-			UnityEngine.Object bulletPrefab = Resources.Load("Prefabs/Asteroid");
-			Instantiate (bulletPrefab, pos, Random.rotation);
+			UnityEngine.Object asteroidPrefab = Resources.Load("Prefabs/Asteroid");
+			Instantiate (asteroidPrefab, pos, Random.rotation);
 		}
 	}
 	
