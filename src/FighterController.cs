@@ -83,7 +83,7 @@ public class FighterController : MonoBehaviour {
 
 		float speed = Velocity.magnitude;
 		// This is the stopping distance v² / (2a); for example, speed 3 with Thrust 2 gives 2.25.
-		float f = speed * speed / (2 * Thrust);
+		float stoppingDistance = speed * speed / (2 * Thrust);
 		
 		float mag = _direction.magnitude;
 		
@@ -94,7 +94,7 @@ public class FighterController : MonoBehaviour {
 			// side.
 			desiredVelocity = _targetPoint + (transform.position - _targetPoint).normalized * StopDistance - transform.position;
 		}
-		else if(mag < f + StopDistance){
+		else if(mag < stoppingDistance + StopDistance){
 			desiredVelocity = Vector3.zero;
 		}
 		else{

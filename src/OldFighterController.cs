@@ -53,8 +53,8 @@ public class OldFighterController : MonoBehaviour {
 		float speed = _velocity.magnitude;
 		// This is the stopping distance v² / (2 * Thrust); inside it, or within MinDistance, the
 		// ship brakes by Thrust * deltaTime per frame.
-		float f = speed * speed / (2 * Thrust);
-		if(mag <= MinDistance || (Thrust != 0 && mag <= f)){
+		float stoppingDistance = speed * speed / (2 * Thrust);
+		if(mag <= MinDistance || (Thrust != 0 && mag <= stoppingDistance)){
 			speed -= Thrust * Time.deltaTime;
 			if(speed > 0)
 				_velocity = _velocity.normalized * speed;
