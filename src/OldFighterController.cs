@@ -25,11 +25,11 @@ public class OldFighterController : MonoBehaviour {
 		}
 
 		// Each frame, banking decays by a deltaTime fraction of its current size.
-		float oldBanking = Mathf.Abs(_banking) * Time.deltaTime;
-		if(oldBanking > Mathf.Abs(_banking)){
+		float bankingDecay = Mathf.Abs(_banking) * Time.deltaTime;
+		if(bankingDecay > Mathf.Abs(_banking)){
 			_banking = 0;
 		}
-		else _banking -= Mathf.Sign(_banking) * oldBanking;
+		else _banking -= Mathf.Sign(_banking) * bankingDecay;
 		
 		Vector3 _direction = (_targetPoint - gameObject.transform.position);
 		float mag = _direction.magnitude;
