@@ -20,7 +20,7 @@ public class FighterCockpitController : MonoBehaviour {
 			// The mouse offset from the screen centre is clamped to RotationInputRadius and then
 			// scaled, so each axis lies in -1..1.
 			_input = Vector3.ClampMagnitude(Input.mousePosition - new Vector3(Screen.width * 0.5f, Screen.height * 0.5f), RotationInputRadius);
-			_input *= 1/(float)RotationInputRadius;
+			_input *= 1/RotationInputRadius;
 			// Horizontal mouse movement becomes roll about the forward axis, and vertical movement
 			// becomes pitch about the right axis; A and D set yaw.
 			_input.z = -_input.x;

@@ -32,7 +32,7 @@ public class FighterWeapons : MonoBehaviour {
 				var bullet = (Instantiate(bulletPrefab, pos, transform.rotation)) as GameObject;
 				// Bullet velocity is the shooter's velocity plus 25 units/s toward the mouse point
 				// 10 units in front of the child camera.
-				bullet.rigidbody.velocity = (transform as Transform).rigidbody.velocity + (((transform as Transform).GetComponentInChildren<Camera>().ScreenToWorldPoint(Input.mousePosition + Vector3.forward * 10) - transform.position).normalized * 25);
+				bullet.rigidbody.velocity = transform.rigidbody.velocity + ((transform.GetComponentInChildren<Camera>().ScreenToWorldPoint(Input.mousePosition + Vector3.forward * 10) - transform.position).normalized * 25);
 				bullet.transform.rotation = Quaternion.LookRotation(bullet.rigidbody.velocity);
 				
 				nextFire = Time.time + FireRate;

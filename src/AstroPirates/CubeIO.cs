@@ -16,7 +16,7 @@ namespace AstroPirates {
 			try{
 				// The layout is one version byte followed by 16³ = 4096 cell bytes, 4097 bytes in
 				// all.
-				writer.Write((byte)V1Byte);
+				writer.Write(V1Byte);
 				for(int x = 0; x < 16; ++x){
 					for(int y = 0; y < 16; ++y){
 						// x is outermost and z innermost; ReadCubesV1 must use the same order.
@@ -99,7 +99,7 @@ namespace AstroPirates {
 			for(int x = 0; x < 16; ++x){
 				for(int y = 0; y < 16; ++y){
 					for(int z = 0; z < 16; ++z){
-						cubes.Write(x, y, z, (short)reader.ReadByte());
+						cubes.Write(x, y, z, reader.ReadByte());
 					}
 				}
 			}
