@@ -46,8 +46,6 @@ public class FighterCockpitController : MonoBehaviour {
 				targetSpeed = -1;
 			}
 			
-			float inputMagnitude = _input.magnitude;
-			
 			// ANGULAR
 			Vector3 targetVelocity = _input * MaxAngularSpeed;
 			Vector3 diff = targetVelocity - rigidbody.angularVelocity;

@@ -22,9 +22,8 @@ public class ManualControl : MonoBehaviour {
 
 
 		Ray ray = cam.ScreenPointToRay(mousePosition);
-		float scale = 10f;
 		// The ship turns toward a point 10 units along the mouse ray.
-		Vector3 target = ray.GetPoint(scale);
+		Vector3 target = ray.GetPoint(10f);
 		
 		var look = Quaternion.LookRotation(target - transform.position);
 		

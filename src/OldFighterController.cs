@@ -76,9 +76,8 @@ public class OldFighterController : MonoBehaviour {
 		_banking -= angle * (Maths.AngleDiff(oldFace.eulerAngles.y * Mathf.Deg2Rad, face.eulerAngles.y * Mathf.Deg2Rad) < 0 ? -1 : 1);
 		_banking = Mathf.Min(Mathf.Max(_banking, -MaxBanking), MaxBanking);
 
-		Quaternion desired = default(Quaternion);
 		// At low speed the ship faces the target instead of its velocity.
-		desired = speed > MinSpeed * 0.5f ? Quaternion.LookRotation(_velocity) : Quaternion.LookRotation(_direction);
+		Quaternion desired = speed > MinSpeed * 0.5f ? Quaternion.LookRotation(_velocity) : Quaternion.LookRotation(_direction);
 
 		Go.to(transform, 0.2f, new GoTweenConfig().rotation(desired * Quaternion.Euler(0, 0, _banking), false));
 		
