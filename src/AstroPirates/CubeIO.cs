@@ -36,7 +36,7 @@ namespace AstroPirates {
 
 		public static bool WriteCubes(Cubes cubes, string path, WriteFunction writeFunction){
 			// this method is a thin-wrapper to easily-abstract the try/catch/finally block
-			// needed to properly invoke the WriteFuntion delegate passed into this function
+			// needed to properly invoke the WriteFunction delegate passed into this function
 			BinaryWriter writer = null;
 			try{
 				// FileMode.Create overwrites an existing file.
